@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using T9ClientApplication.ServiceReference;
+using System.ServiceModel.DomainServices.Client;
+using System.ServiceModel.DomainServices.Client.ApplicationServices;
+using System.Text;
+
+namespace T9ClientApplication
+{
+    /// <summary>
+    /// Wraps the generated service client and holds the latest list of suggestions for the key
+    /// sequence sent most recently.
+    /// </summary>
+    public class Model
+    {
+        public Service1Client client = null;
+        public List<String> ResultList = null;
+        public Model()
+        {
+            // One client is shared for the page's lifetime; every completed request lands in
+            // ClientListener.
+            client = new Service1Client();
+            client.getPredictiveTextCompleted += new EventHandler<getPredictiveTextCompletedEventArgs>(ClientListener);
+
+            // The dictionary load is sent without waiting, so a lookup issued right after startup
+            // may reach the service before loading finishes.
+            client.loadDictionaryAsync();
+
+
+        }
+        public void ClientListener(object sender, getPredictiveTextCompletedEventArgs e)
+        {
+            // Each completed request replaces the whole list, so a slower reply to an older
+            // sequence can overwrite the suggestions for a newer one.
+            ResultList = new List<String>();
+            foreach (String item in e.Result)
+            {
+                ResultList.Add(item);
+            }
+            //this is a way to take the first element in my ResultList and display it
+
+            
+            foreach (String result in ResultList)
+            {
+                // Only the first suggestion is handed on, and an empty result leaves the earlier
+                // value in place. The page reads it when DisplayTimer fires, not here.
+                MainPage.CheckDisplay(result);
+                break;
+            }
+        }
+
+        /// <summary>
+        /// Returns at once; the suggestions arrive later through ClientListener.
+        /// </summary>
+        public void LoadValidWords(string KeyPresses)
+        {
+            client.getPredictiveTextAsync(KeyPresses);
+
+        }
+        /// <summary>
+        /// Returns the suggestion at position ToggleCounter, counting from ToggleChecker. With the
+        /// caller's ToggleChecker of 1 and a ToggleCounter of 2, it gives the second word. It
+        /// returns an empty string when the count passes the end of the list, and ResultList must
+        /// not be null.
+        /// </summary>
+        public string Toggle(int ToggleCounter, int ToggleChecker)
+        {
+            string returnValue = "";
+            foreach (String item in ResultList)
+            {
+                if (ToggleCounter == ToggleChecker)
+                {
+                    returnValue = item;
+                    break;
+                }
+                else
+                {
+                    ToggleChecker++;
+                }
+
+            }
+            return returnValue;
+        }
+
+        /// <summary>
+        /// Same choice as Toggle, but the chosen word is prefixed with sb, the words already
+        /// completed before the current one.
+        /// </summary>
+        public string ToggleWithSpaces(int ToggleCounter, int ToggleChecker, StringBuilder sb)
+        {
+            string returnValue = "";
+            foreach (String item in ResultList)
+            {
+                if (ToggleCounter == ToggleChecker)
+                {
+                    returnValue = sb.ToString() + item;
+                    break;
+
+                }
+                else
+                {
+                    ToggleChecker++;
+
+                }
+
+            }
+            return returnValue;
+        }
+    }
+}
