@@ -778,7 +778,7 @@ namespace T9ClientApplication
                     int ToggleChecker = 1;
                     // ResultList must already hold suggestions. After Space sets it to null,
                     // Toggle before the next key press fails.
-                    string finalString = model.Toggle(ToggleCounter, ToggleChecker);
+                    string finalString = model.Toggle(ToggleCounter + 1, ToggleChecker);
                     MyTextBox.Text = finalString;
                 }
 
@@ -794,7 +794,7 @@ namespace T9ClientApplication
                         sb.Append(tempStringArray[i] + " ");
                     }
                     int ToggleChecker = 1;
-                    string finalString = model.ToggleWithSpaces(ToggleCounter, ToggleChecker, sb);
+                    string finalString = model.ToggleWithSpaces(ToggleCounter + 1, ToggleChecker, sb);
 
                     MyTextBox.Text = finalString;
                 }

@@ -21,6 +21,13 @@ namespace T9ClientApplication.Tests
         private readonly StringWriter script = new StringWriter();
         private readonly TextWriter browser;
 
+        static Page()
+        {
+            // The tests block their own pool threads while they wait on the page; more pool threads
+            // keep the service client's replies from waiting for the pool to grow.
+            ThreadPool.SetMinThreads(16, 16);
+        }
+
         public Page()
         {
             // What the app gives the browser's script engine goes to the error stream.

@@ -77,6 +77,16 @@ namespace T9ClientApplication.Tests
             }
         }
 
+        [Fact]
+        public void FailedReplyIsReportedToTheBrowser()
+        {
+            using (Page page = new Page())
+            {
+                page.Host.Enter("predictiveCheckbox Button4");
+                GoesOnAfterReport(page, "An exception occurred during the operation");
+            }
+        }
+
         /// <summary>
         /// Waits for the app's report of an unhandled exception to reach the browser, then checks
         /// that the exception was marked handled and the page still takes clicks.
