@@ -6,12 +6,7 @@ namespace System.Windows.Browser
 {
     public static class HtmlPage
     {
-        private static readonly HtmlWindow window = new HtmlWindow();
-
-        public static HtmlWindow Window
-        {
-            get { return window; }
-        }
+        public static HtmlWindow Window { get; } = new HtmlWindow();
     }
 
     public class HtmlWindow

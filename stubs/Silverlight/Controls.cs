@@ -13,12 +13,7 @@ namespace System.Windows.Controls
 
     public class Grid : FrameworkElement
     {
-        private readonly List<UIElement> children = new List<UIElement>();
-
-        public List<UIElement> Children
-        {
-            get { return children; }
-        }
+        public List<UIElement> Children { get; } = new List<UIElement>();
     }
 
     public class TextBox : FrameworkElement
@@ -68,13 +63,7 @@ namespace System.Windows.Controls
 
     public class CheckBox : ButtonBase
     {
-        private bool? isChecked = false;
-
-        public bool? IsChecked
-        {
-            get { return isChecked; }
-            set { isChecked = value; }
-        }
+        public bool? IsChecked { get; set; } = false;
 
         internal override void OnClick()
         {
