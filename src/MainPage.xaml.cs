@@ -41,7 +41,7 @@ namespace T9ClientApplication
             ClickTimer.Tick += new EventHandler(ClickHandlerNonPredictive);
 
             // The 200 ms delay gives the service time to answer before the first suggestion is
-            // drawn. A later reply is only shown after the next key press.
+            // drawn. A later reply is shown at the first tick after it arrives.
             DisplayTimer.Interval = new TimeSpan(0, 0, 0, 0, 200);
             DisplayTimer.Tick += new EventHandler(DisplayHandler);
         }
@@ -49,9 +49,14 @@ namespace T9ClientApplication
 
         public void DisplayHandler(object o, EventArgs sender)
         {
-            // Shows whatever suggestion was stored last, which may belong to an earlier key
-            // sequence if the reply has not arrived yet.
+            // Ticks again while the reply for the sequence sent last is awaited, then shows its
+            // first suggestion, so the next Toggle moves on to the second.
+            if (model.PendingKeyPresses != null)
+            {
+                return;
+            }
             DisplayWords(temp);
+            ToggleCounter = 0;
             DisplayTimer.Stop();
         }
         public void ClickHandlerNonPredictive(object o, EventArgs sender)
@@ -92,17 +97,16 @@ namespace T9ClientApplication
         
         #region Button Handlers
         /// <summary>
-        /// The 1 key is sent to the service in both modes and adds no letter when typing with taps.
+        /// The 1 key has no letter, so it is sent to the service in predictive mode only.
         /// </summary>
         private void Button1_Click(object sender, RoutedEventArgs e)
         {
-
-            KeyPressSequence.Append("1");
-            model.LoadValidWords(KeyPressSequence.ToString());
-            DisplayTimer.Start();
-
-           
-
+            if (isPredictiveMode())
+            {
+                KeyPressSequence.Append("1");
+                model.LoadValidWords(KeyPressSequence.ToString());
+                DisplayTimer.Start();
+            }
         }
 
         private void Button2_Click(object sender, RoutedEventArgs e)
@@ -709,7 +713,7 @@ namespace T9ClientApplication
                         }
                     }
 
-                    else if (tempStringArray[tempString.Length - 1] != ' ')
+                    else if (tempStringArray[tempString.Length - 1] != ' ' && KeyPressSeqInt > 0)
                     {
                         // Keeps every word before the last space and drops the partly typed word.
                         // The shortened sequence is then sent again and DisplayTimer redraws the
@@ -726,8 +730,8 @@ namespace T9ClientApplication
 
                         }
 
-                        // Removes the last digit. This needs a non-empty sequence, which holds
-                        // while a word is being typed after a space.
+                        // Removes the last digit. The last word may have no digits, as when it was
+                        // typed with taps before the box was checked; then Delete does nothing.
                         KeyPressSeqString = KeyPressSeqString.Substring(0, (KeyPressSeqString.Length - 1));
 
                         MyTextBox.Text = newString.ToString();
@@ -743,14 +747,15 @@ namespace T9ClientApplication
                 else if (KeyPressSeqInt > 0) //same code as above i basically do the same thing here but if there isnt a space anywhere in the entire text area
                 {
                     // With no space in the text, the text is cut to the shortened length of the
-                    // sequence, so text and digits stay the same length.
+                    // sequence, so text and digits stay the same length. A shorter text, such as a
+                    // suggestion kept for a sequence with none, stays as it is.
                     KeyPressSeqInt--;//how we can keep track of how far in the string we are
 
                     KeyPressSeqString = KeyPressSeqString.Substring(0, (KeyPressSeqInt));
                     KeyPressSequence = new StringBuilder(KeyPressSeqString);
                     model.LoadValidWords(KeyPressSeqString.ToString());
 
-                    MyTextBox.Text = tempString.Substring(0, KeyPressSeqInt);
+                    MyTextBox.Text = tempString.Substring(0, Math.Min(KeyPressSeqInt, tempString.Length));
                 }
 
             }
@@ -759,16 +764,18 @@ namespace T9ClientApplication
             if (!isPredictiveMode() && MyTextBox.Text.Length != 0)
             {
                 MyTextBox.Text = MyTextBox.Text.Substring(0, MyTextBox.Text.Length - 1);
-
+                // The deleted letter ends its tap cycle, so the next tap adds a new letter.
+                MouseClickCount = 0;
             }
         }
 
         private void ToggleButton_Click(object sender, RoutedEventArgs e)
         {
-            if (isPredictiveMode())
+            // With no suggestions, at start or after Space, there is nothing to move through.
+            if (isPredictiveMode() && model.ResultList != null)
             {
-                // Each press moves one place on in the suggestion list. Space resets the count, so
-                // the first press shows the second suggestion, since the first is shown already.
+                // Each press moves one place on in the suggestion list. Space and the drawing of the
+                // first suggestion reset the count, so the first press shows the second one.
                 ToggleCounter++;
                 string tempString = MyTextBox.Text;
                 // With no space the whole text is the current word. Otherwise the words up to the
@@ -776,8 +783,6 @@ namespace T9ClientApplication
                 if (!tempString.Contains(" "))
                 {
                     int ToggleChecker = 1;
-                    // ResultList must already hold suggestions. After Space sets it to null,
-                    // Toggle before the next key press fails.
                     string finalString = model.Toggle(ToggleCounter + 1, ToggleChecker);
                     MyTextBox.Text = finalString;
                 }

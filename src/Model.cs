@@ -15,6 +15,10 @@ namespace T9ClientApplication
     {
         public Service1Client client = null;
         public List<String> ResultList = null;
+        /// <summary>
+        /// The key sequence sent most recently while its reply has not arrived; null once it has.
+        /// </summary>
+        public string PendingKeyPresses = null;
         public Model()
         {
             // One client is shared for the page's lifetime; every completed request lands in
@@ -30,9 +34,19 @@ namespace T9ClientApplication
         }
         public void ClientListener(object sender, getPredictiveTextCompletedEventArgs e)
         {
-            // Each completed request replaces the whole list, so a slower reply to an older
-            // sequence can overwrite the suggestions for a newer one.
+            // Only the reply to the sequence sent most recently replaces the whole list; a slower
+            // reply to an older sequence is dropped.
+            if (!Equals(e.UserState, PendingKeyPresses))
+            {
+                return;
+            }
+            PendingKeyPresses = null;
             ResultList = new List<String>();
+            // A failed request gives no suggestions; reading its Result would throw the error.
+            if (e.Error != null)
+            {
+                return;
+            }
             foreach (String item in e.Result)
             {
                 ResultList.Add(item);
@@ -54,7 +68,8 @@ namespace T9ClientApplication
         /// </summary>
         public void LoadValidWords(string KeyPresses)
         {
-            client.getPredictiveTextAsync(KeyPresses);
+            PendingKeyPresses = KeyPresses;
+            client.getPredictiveTextAsync(KeyPresses, KeyPresses);
 
         }
         /// <summary>
@@ -88,7 +103,7 @@ namespace T9ClientApplication
         /// </summary>
         public string ToggleWithSpaces(int ToggleCounter, int ToggleChecker, StringBuilder sb)
         {
-            string returnValue = "";
+            string returnValue = sb.ToString();
             foreach (String item in ResultList)
             {
                 if (ToggleCounter == ToggleChecker)

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -7,12 +8,12 @@ using Xunit;
 namespace T9ClientApplication.Tests
 {
     /// <summary>
-    /// The page with nothing answering at the T9 service's address.
+    /// The page without the T9 service stand-in: nothing, or the test itself, answers at its address.
     /// </summary>
     public class PageTests
     {
         [Fact]
-        public async Task StartShowsAnEmptyPageAndSendsLoadDictionary()
+        public async Task StartSendsLoadDictionaryAndALateReplyIsStillShown()
         {
             using (HttpListener service = new HttpListener())
             {
@@ -27,6 +28,17 @@ namespace T9ClientApplication.Tests
                     loadDictionary.Response.Abort();
                     await Task.Delay(500);
                     Assert.Equal("", page.Browser);
+
+                    request = service.GetContextAsync();
+                    page.Host.Enter("predictiveCheckbox Button4");
+                    HttpListenerContext lookup = await request.WaitAsync(TimeSpan.FromSeconds(10));
+                    // Answered after the first 200 ms display tick.
+                    await Task.Delay(500);
+                    lookup.Response.ContentType = "text/xml; charset=utf-8";
+                    lookup.Response.Close(Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body>"
+                        + "<getPredictiveTextResponse xmlns=\"http://tempuri.org/\"><getPredictiveTextResult xmlns:a=\"http://schemas.microsoft.com/2003/10/Serialization/Arrays\">"
+                        + "<a:string>i</a:string></getPredictiveTextResult></getPredictiveTextResponse></s:Body></s:Envelope>"), false);
+                    Assert.Equal(Page.Shown("i", true), page.WaitFor("i", true));
                 }
             }
         }
@@ -47,6 +59,8 @@ namespace T9ClientApplication.Tests
                 Assert.Equal(Page.Shown("bad[s]", false), page.Host.Show());
                 page.Host.Enter("Button9 Button9 Button9 Button9");
                 Assert.Equal(Page.Shown("bads[z]", false), page.Host.Show());
+                page.Host.Enter("Button1");
+                Assert.Equal(Page.Shown("badsz", false), page.WaitFor("badsz", false));
             }
         }
 
@@ -63,45 +77,29 @@ namespace T9ClientApplication.Tests
                 Assert.Equal(Page.Shown("a", false), page.Host.Show());
                 page.Host.Enter("DeleteButton DeleteButton");
                 Assert.Equal(Page.Shown("", false), page.Host.Show());
+                // Deleting the pending letter ends its tap cycle.
+                page.Host.Enter("Button2 DeleteButton Button2");
+                Assert.Equal(Page.Shown("[a]", false), page.Host.Show());
+                // A word typed with taps has no digits for a predictive Delete to remove.
+                page.Host.Enter("SpaceButton Button2 predictiveCheckbox DeleteButton");
+                Assert.Equal(Page.Shown("a a", true), page.WaitFor("a a", true));
                 Assert.Equal("", page.Browser);
             }
         }
 
         [Fact]
-        public void ToggleWithoutSuggestionsIsReportedToTheBrowser()
+        public void ToggleWithoutSuggestionsAndAFailedReplyChangeNothing()
         {
             using (Page page = new Page())
             {
                 page.Host.Enter("predictiveCheckbox ToggleButton");
-                GoesOnAfterReport(page, "Object reference not set");
+                Assert.Equal(Page.Shown("", true), page.Host.Show());
+                page.Host.Enter("Button4");
+                Thread.Sleep(1000);
+                page.Host.Enter("ToggleButton");
+                Assert.Equal(Page.Shown("", true), page.Host.Show());
+                Assert.Equal("", page.Browser);
             }
-        }
-
-        [Fact]
-        public void FailedReplyIsReportedToTheBrowser()
-        {
-            using (Page page = new Page())
-            {
-                page.Host.Enter("predictiveCheckbox Button4");
-                GoesOnAfterReport(page, "An exception occurred during the operation");
-            }
-        }
-
-        /// <summary>
-        /// Waits for the app's report of an unhandled exception to reach the browser, then checks
-        /// that the exception was marked handled and the page still takes clicks.
-        /// </summary>
-        internal static void GoesOnAfterReport(Page page, string message)
-        {
-            string report = "throw new Error(\"Unhandled Error in Silverlight Application " + message;
-            for (int i = 0; i < 100 && !page.Browser.Contains(report); i++)
-            {
-                Thread.Sleep(50);
-            }
-            Assert.Contains(report, page.Browser);
-            Assert.Empty(page.Failures);
-            page.Host.Enter("SpaceButton");
-            Assert.EndsWith(" \"  predictiveCheckbox: [x]", page.Host.Show());
         }
     }
 }

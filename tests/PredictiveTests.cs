@@ -78,6 +78,9 @@ namespace T9ClientApplication.Tests
                 page.WaitFor("gone good", true);
                 page.Host.Enter("ToggleButton");
                 Assert.Equal(Page.Shown("gone home", true), page.Host.Show());
+                // Past the last suggestion the word is emptied, and the words before it stay.
+                page.Host.Enter("ToggleButton ToggleButton ToggleButton ToggleButton");
+                Assert.Equal(Page.Shown("gone ", true), page.Host.Show());
             }
         }
 
@@ -94,6 +97,11 @@ namespace T9ClientApplication.Tests
                 Assert.Equal(Page.Shown("home i", true), page.WaitFor("home i", true));
                 page.Host.Enter("ToggleButton");
                 Assert.Equal(Page.Shown("home h", true), page.Host.Show());
+                // The next key's first suggestion counts Toggle from the start again.
+                page.Host.Enter("Button6");
+                page.WaitFor("home in", true);
+                page.Host.Enter("ToggleButton");
+                Assert.Equal(Page.Shown("home go", true), page.Host.Show());
             }
         }
 
@@ -104,6 +112,13 @@ namespace T9ClientApplication.Tests
             {
                 page.Host.Enter("predictiveCheckbox Button4 Button6 Button6 Button3");
                 page.WaitFor("good", true);
+                // No word has these digits, so the last suggestion stays, and Delete keeps it whole
+                // until the sequence is no longer than it.
+                page.Host.Enter("Button3 Button3");
+                Thread.Sleep(500);
+                page.Host.Enter("DeleteButton DeleteButton");
+                Assert.Equal(Page.Shown("good", true), page.Host.Show());
+                Assert.Equal("", page.Browser);
                 page.Host.Enter("DeleteButton");
                 Assert.Equal(Page.Shown("goo", true), page.Host.Show());
                 // The suggestions for 466 arrive in the background; Toggle then shows the second one.
