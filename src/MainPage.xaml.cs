@@ -25,11 +25,11 @@ namespace T9ClientApplication
         private DispatcherTimer DisplayTimer = new DispatcherTimer();
         private int MouseClickCount = 0;
         /// <summary>
-        /// Static fields are shared across instances, and CheckDisplay writes temp from the service
-        /// callback without an instance.
+        /// Static fields are shared across instances, and SetFirstSuggestion writes FirstSuggestion
+        /// from the service callback without an instance.
         /// </summary>
         private static int ToggleCounter = 0;
-        private static string temp = "";
+        private static string FirstSuggestion = "";
         private string KeyInput;
         public MainPage()
         {
@@ -55,7 +55,7 @@ namespace T9ClientApplication
             {
                 return;
             }
-            DisplayWords(temp);
+            DisplayWords(FirstSuggestion);
             ToggleCounter = 0;
             DisplayTimer.Stop();
         }
@@ -78,9 +78,9 @@ namespace T9ClientApplication
         /// Static so Model's callback can store the first suggestion without a reference to the
         /// page.
         /// </summary>
-        public static void CheckDisplay(string first)
+        public static void SetFirstSuggestion(string first)
         {
-            temp = first;
+            FirstSuggestion = first;
         }
 
         private bool isPredictiveMode()
@@ -836,12 +836,12 @@ namespace T9ClientApplication
         /// Replaces only the text after the last space with the suggestion, keeping the earlier
         /// words. For example, "hi ab" with "go" becomes "hi go".
         /// </summary>
-        public void DisplayWords(string temp)
+        public void DisplayWords(string suggestion)
         {
             String tempText = MyTextBox.Text;
             if (!tempText.Contains(" "))
             {
-                MyTextBox.Text = temp;
+                MyTextBox.Text = suggestion;
             }
 
             else if (tempText.Contains(" "))
@@ -853,7 +853,7 @@ namespace T9ClientApplication
                 {
                     tempString.Append(tempTextArray[i] + " ");
                 }
-                MyTextBox.Text = tempString.ToString() + temp;
+                MyTextBox.Text = tempString.ToString() + suggestion;
             }
         }
 

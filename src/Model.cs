@@ -58,7 +58,7 @@ namespace T9ClientApplication
             {
                 // Only the first suggestion is handed on, and an empty result leaves the earlier
                 // value in place. The page reads it when DisplayTimer fires, not here.
-                MainPage.CheckDisplay(result);
+                MainPage.SetFirstSuggestion(result);
                 break;
             }
         }

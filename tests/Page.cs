@@ -36,7 +36,7 @@ namespace T9ClientApplication.Tests
             // Each start of the plug-in is a new process, so MainPage's statics begin at their
             // initial values.
             typeof(MainPage).GetField("ToggleCounter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-            typeof(MainPage).GetField("temp", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "");
+            typeof(MainPage).GetField("FirstSuggestion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "");
             Host = new Host(TextWriter.Null, Failures.Add);
             Host.Start(typeof(App).Assembly, "T9ClientApplication.App");
         }
