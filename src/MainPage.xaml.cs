@@ -732,11 +732,11 @@ namespace T9ClientApplication
 
                         // Removes the last digit. The last word may have no digits, as when it was
                         // typed with taps before the box was checked; then Delete does nothing.
-                        KeyPressSeqString = KeyPressSeqString.Substring(0, (KeyPressSeqString.Length - 1));
+                        KeyPressSeqString = KeyPressSeqString.Substring(0, KeyPressSeqString.Length - 1);
 
                         MyTextBox.Text = newString.ToString();
                         KeyPressSequence = new StringBuilder(KeyPressSeqString);
-                        model.LoadValidWords(KeyPressSeqString.ToString());
+                        model.LoadValidWords(KeyPressSeqString);
                         DisplayTimer.Start();
 
 
@@ -751,9 +751,9 @@ namespace T9ClientApplication
                     // suggestion kept for a sequence with none, stays as it is.
                     KeyPressSeqInt--;//how we can keep track of how far in the string we are
 
-                    KeyPressSeqString = KeyPressSeqString.Substring(0, (KeyPressSeqInt));
+                    KeyPressSeqString = KeyPressSeqString.Substring(0, KeyPressSeqInt);
                     KeyPressSequence = new StringBuilder(KeyPressSeqString);
-                    model.LoadValidWords(KeyPressSeqString.ToString());
+                    model.LoadValidWords(KeyPressSeqString);
 
                     MyTextBox.Text = tempString.Substring(0, Math.Min(KeyPressSeqInt, tempString.Length));
                 }
@@ -783,8 +783,7 @@ namespace T9ClientApplication
                 if (!tempString.Contains(" "))
                 {
                     int ToggleChecker = 1;
-                    string finalString = model.Toggle(ToggleCounter + 1, ToggleChecker);
-                    MyTextBox.Text = finalString;
+                    MyTextBox.Text = model.Toggle(ToggleCounter + 1, ToggleChecker);
                 }
 
 
@@ -799,9 +798,7 @@ namespace T9ClientApplication
                         sb.Append(tempStringArray[i] + " ");
                     }
                     int ToggleChecker = 1;
-                    string finalString = model.ToggleWithSpaces(ToggleCounter + 1, ToggleChecker, sb);
-
-                    MyTextBox.Text = finalString;
+                    MyTextBox.Text = model.ToggleWithSpaces(ToggleCounter + 1, ToggleChecker, sb);
                 }
 
 
@@ -812,9 +809,7 @@ namespace T9ClientApplication
         {
             if (isPredictiveMode())
             {
-                String tempText = MyTextBox.Text;
-                String finalString = tempText + " ";
-                MyTextBox.Text = finalString;
+                MyTextBox.Text = MyTextBox.Text + " ";
 
                 ///////reset a lot of things///////
                 ToggleCounter = 0;
@@ -847,7 +842,7 @@ namespace T9ClientApplication
             else if (tempText.Contains(" "))
             {
                 StringBuilder tempString = new StringBuilder("");
-                string[] tempTextArray = (tempText.Split(' '));
+                string[] tempTextArray = tempText.Split(' ');
 
                 for (int i = 0; i < tempTextArray.Length - 1; i++)
                 {
