@@ -15,7 +15,7 @@ namespace T9ClientApplication.Tests
     /// </summary>
     internal sealed class Page : IDisposable
     {
-        public readonly List<Exception> Failures = new List<Exception>();
+        private readonly List<Exception> failures = new List<Exception>();
         public readonly Host Host;
         private readonly TextWriter console = Console.Error;
         private readonly StringWriter script = new StringWriter();
@@ -37,7 +37,7 @@ namespace T9ClientApplication.Tests
             // initial values.
             typeof(MainPage).GetField("ToggleCounter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
             typeof(MainPage).GetField("FirstSuggestion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "");
-            Host = new Host(TextWriter.Null, Failures.Add);
+            Host = new Host(TextWriter.Null, failures.Add);
             Host.Start(typeof(App).Assembly, "T9ClientApplication.App");
         }
 
@@ -74,6 +74,8 @@ namespace T9ClientApplication.Tests
         {
             Host.Exit();
             Console.SetError(console);
+            // The app's handler marks every exception handled, so none may reach the host.
+            Assert.Empty(failures);
         }
     }
 }
